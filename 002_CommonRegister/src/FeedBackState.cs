@@ -1,0 +1,10 @@
+namespace CommonRegister
+{
+   /// <summary>
+   /// Progress of sending a feedback message.
+   /// </summary>
+   public enum FeedBackState
+    {
+        None,IsSending,SendSuccess,SendFailed
+    }
+}
