@@ -19,7 +19,7 @@ namespace AppService.Component
         /// Set by InitBugSplat; OnBugSplatEvent uses it, so InitBugSplat must run before any crash.
         /// </summary>
         ITSApplication _app;
-        ILog logger = LogManager.GetLog4logger("DefaultBugSplat");
+        log4net.ILog logger = LogManager.GetLog4logger("DefaultBugSplat");
         public event EventHandler HappendBugSplateEvent;
         #endregion
         #region IBugSplat

@@ -24,7 +24,7 @@ namespace AppService.Component
         /// </summary>
         /// <param name="name">name</param>
         /// <returns>ILog接口实现</returns>
-        public static ILog GetLog4logger(string name)
+        public static log4net.ILog GetLog4logger(string name)
         {
             return log4net.LogManager.GetLogger(name);
         }
@@ -34,7 +34,7 @@ namespace AppService.Component
         /// </summary>
         /// <param name="t">t</param>
         /// <returns>ILog接口实现</returns>
-        public static ILog GetLog4logger(System.Type t)
+        public static log4net.ILog GetLog4logger(System.Type t)
         {
             return log4net.LogManager.GetLogger(t);
         }
