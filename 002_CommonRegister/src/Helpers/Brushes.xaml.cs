@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.IO;
 using CommonRegister.ViewModels;
 using System.Windows;
-using CommonRegister.Commands;
 using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;

@@ -317,9 +317,11 @@ namespace CommonRegister.Helpers
                             if (owner != null)
                             {
                                 win.Owner = owner;
-                                // The owner stops taking clicks while the prompt is open; this
-                                // code never turns that back on.
+                                // The owner stops taking clicks while the prompt is open and
+                                // takes them again when it closes.
                                 owner.IsHitTestVisible = false;
+                                var promptOwner = owner;
+                                win.Closed += (s, e) => promptOwner.IsHitTestVisible = true;
                             }
                             // Show, not ShowDialog, so the dispatcher callback returns without
                             // waiting for the prompt.

@@ -39,5 +39,27 @@ namespace CommonRegister.Helpers
             // Null when nothing matches or the parent has no children.
             return default(T);
         }
+
+        /// <summary>
+        /// 附加属性
+        /// </summary>
+        internal class CommonAttachedHelper
+        {
+            /// <summary>
+            /// 窗体圆角，对话框样式的边框与裁剪读取此值
+            /// </summary>
+            public static readonly DependencyProperty CornerRadiusProperty =
+                DependencyProperty.RegisterAttached("CornerRadius", typeof(CornerRadius), typeof(CommonAttachedHelper), new PropertyMetadata(new CornerRadius()));
+
+            public static CornerRadius GetCornerRadius(DependencyObject obj)
+            {
+                return (CornerRadius)obj.GetValue(CornerRadiusProperty);
+            }
+
+            public static void SetCornerRadius(DependencyObject obj, CornerRadius value)
+            {
+                obj.SetValue(CornerRadiusProperty, value);
+            }
+        }
     }
 }

@@ -1,5 +1,4 @@
 using CommonRegister.Models;
-using RestoreClientHelp.InstallApp;
 using System;
 
 

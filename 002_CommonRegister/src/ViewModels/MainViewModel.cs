@@ -1,6 +1,6 @@
 using DllWrapper;
 using DllWrapper.Register;
-using DllWrapper.Weblog;
+using Weblog = DllWrapper.Weblog.__nabaa111dbbab812e2ffa3ab7;
 using CommonRegister.Helpers;
 using CommonRegister.Models;
 using System;
@@ -361,8 +361,7 @@ namespace CommonRegister.ViewModels
             }
         }
         /// <summary>
-        /// Closes only when the parameter is a Window with an owner; an ownerless window is left
-        /// open.
+        /// Closes the window given as the parameter, with or without an owner.
         /// </summary>
         private void CloseWin(object para)
         {
@@ -375,8 +374,8 @@ namespace CommonRegister.ViewModels
                     // always on top.
                     curWindow.Owner.Topmost = true;
                     curWindow.Owner.Topmost = false;
-                    curWindow.Close();
                 }
+                curWindow.Close();
             }
         }
         private VMCommand _helpCommand;

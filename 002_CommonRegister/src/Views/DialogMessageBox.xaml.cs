@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CommonRegister.Properties;
 using CommonRegister.ViewModels;
 using CommonRegister.Enums;
 
