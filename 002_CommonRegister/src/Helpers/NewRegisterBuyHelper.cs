@@ -12,6 +12,11 @@ namespace CommonRegister.Helpers
 {
     public class NewRegisterBuyHelper
     {
+        static NewRegisterBuyHelper()
+        {
+            ResourceDictionaryHelper.Init();
+        }
+
         public class OrderInfoJson
         {
             public string Email { get; set; }
