@@ -10,25 +10,25 @@ namespace System.Windows.Interactivity
     public class EventTrigger : Freezable
     {
         private static readonly DependencyProperty ActionsProperty =
-            DependencyProperty.Register("ShadowActions", typeof(TriggerActionCollection), typeof(EventTrigger));
+            DependencyProperty.Register("ShadowActions", typeof(FreezableCollection<TriggerAction>), typeof(EventTrigger));
 
         public EventTrigger()
         {
-            SetValue(ActionsProperty, new TriggerActionCollection(this));
+            SetValue(ActionsProperty, new FreezableCollection<TriggerAction>());
         }
 
         public string EventName { get; set; }
 
-        public TriggerActionCollection Actions
+        public FreezableCollection<TriggerAction> Actions
         {
-            get { return (TriggerActionCollection)GetValue(ActionsProperty); }
+            get { return (FreezableCollection<TriggerAction>)GetValue(ActionsProperty); }
         }
 
-        internal DependencyObject AssociatedElement { get; private set; }
-
+        /// <summary>
+        /// XAML adds the trigger to its element's collection once its actions are set.
+        /// </summary>
         internal void Attach(DependencyObject element)
         {
-            AssociatedElement = element;
             foreach (var action in Actions)
             {
                 action.Attach(element);
