@@ -35,7 +35,11 @@ namespace ClientSample
             Components.LanSer.SetLanguageRegisterKey(@"SOFTWARE\ClientSample");
             Components.LanSer.Init(null, new List<Uri> { new Uri("pack://application:,,,/ClientSample;component/en-US.xaml") });
 
-            LogHelper.InitLogger(new SampleLog());
+            var sampleLog = new SampleLog();
+            LogHelper.InitLogger(sampleLog);
+            // They may arrive on a worker thread, so they are only logged.
+            CommonUrlAction.RegisterStateChangedEvent += (result, info) => sampleLog.WriteLog("Licence state: {0}", result);
+            CommonUrlAction.UnRegisterSuccessEvent += () => sampleLog.WriteLog("Licence removed.");
             CommonUrlAction.CompressLog = () => LogsFolder;
             CommonUrlAction.BuyUrl = "https://www.example.com/buy";
             CommonUrlAction.SupportUrl = "https://www.example.com/support";

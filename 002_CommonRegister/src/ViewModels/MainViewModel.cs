@@ -300,11 +300,12 @@ namespace CommonRegister.ViewModels
         }
 
         /// <summary>
-        /// Clears the stored licence first, then resets the fields and notifies listeners.
+        /// Clears the stored licence first, then returns to the empty form and notifies listeners.
         /// </summary>
         private void UnRegister(object para)
         {
             Weblog.Instance().RemoveRegisterInfo();
+            RgState = RegisterState.CanRegister;
             SetUnRegisterState();
             CommonUrlAction.UnRegisterSuccess();
         }

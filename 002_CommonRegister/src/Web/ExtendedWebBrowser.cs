@@ -65,9 +65,17 @@ namespace CommonRegister.Web
             }
         }
 
-        private void OnNavigateError(object url, object statusCode)
+        /// <summary>
+        /// Returns true when the top navigation failed; a frame's failure is not reported.
+        /// </summary>
+        private bool OnNavigateError(object pDisp, object url, object statusCode)
         {
+            if (pDisp != ActiveXInstance)
+            {
+                return false;
+            }
             NavigateError?.Invoke(this, new WebBrowserNavigateErrorEventArgs(url as string, Convert.ToInt32(statusCode)));
+            return true;
         }
 
         [ComImport, Guid("34A715A0-6587-11D0-924A-0020AFC7AC4D"),
@@ -99,7 +107,8 @@ namespace CommonRegister.Web
 
             public void NavigateError(object pDisp, ref object URL, ref object frame, ref object statusCode, ref bool cancel)
             {
-                _browser.OnNavigateError(URL, statusCode);
+                // The view shows its own error page, so the browser's is cancelled.
+                cancel = _browser.OnNavigateError(pDisp, URL, statusCode);
             }
         }
     }
