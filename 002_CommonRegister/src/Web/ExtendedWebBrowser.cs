@@ -56,25 +56,25 @@ namespace CommonRegister.Web
             base.DetachSink();
         }
 
-        private void OnDocumentComplete(object pDisp, object url)
+        private void OnDocumentComplete(object pDisp)
         {
             // Frames complete too; only the top document counts.
             if (pDisp == ActiveXInstance)
             {
-                NavigateSuccess?.Invoke(this, new DocumentCompleteEventArgs(url as string));
+                NavigateSuccess?.Invoke(this, new DocumentCompleteEventArgs());
             }
         }
 
         /// <summary>
         /// Returns true when the top navigation failed; a frame's failure is not reported.
         /// </summary>
-        private bool OnNavigateError(object pDisp, object url, object statusCode)
+        private bool OnNavigateError(object pDisp)
         {
             if (pDisp != ActiveXInstance)
             {
                 return false;
             }
-            NavigateError?.Invoke(this, new WebBrowserNavigateErrorEventArgs(url as string, Convert.ToInt32(statusCode)));
+            NavigateError?.Invoke(this, new WebBrowserNavigateErrorEventArgs());
             return true;
         }
 
@@ -102,13 +102,13 @@ namespace CommonRegister.Web
 
             public void DocumentComplete(object pDisp, ref object URL)
             {
-                _browser.OnDocumentComplete(pDisp, URL);
+                _browser.OnDocumentComplete(pDisp);
             }
 
             public void NavigateError(object pDisp, ref object URL, ref object frame, ref object statusCode, ref bool cancel)
             {
                 // The view shows its own error page, so the browser's is cancelled.
-                cancel = _browser.OnNavigateError(pDisp, URL, statusCode);
+                cancel = _browser.OnNavigateError(pDisp);
             }
         }
     }

@@ -3,18 +3,9 @@ using System;
 namespace CommonRegister.Web
 {
     /// <summary>
-    /// A navigation of the browser failed with the given status code.
+    /// The top navigation of the browser failed.
     /// </summary>
     public class WebBrowserNavigateErrorEventArgs : EventArgs
     {
-        public WebBrowserNavigateErrorEventArgs(string url, int statusCode)
-        {
-            Url = url;
-            StatusCode = statusCode;
-        }
-
-        public string Url { get; }
-
-        public int StatusCode { get; }
     }
 }
