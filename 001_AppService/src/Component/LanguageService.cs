@@ -172,18 +172,18 @@ namespace AppService.Component
         /// <param name="name">语言名称</param>
         public void ChangeLanguage(string name)
         {
-            // Module roots registered through Init take priority; the application-level dictionary
-            // is only switched when no module roots exist.
+            // Once module roots are registered through Init, every registered dictionary is
+            // switched, the application-level one included.
             if (this.moduleDefaultLanguages.Count > 0)
             {
-                foreach (var item in this.moduleDefaultLanguages)
+                foreach (var item in this.defaultLanguages)
                 {
                     if (item.Value != null)
                     {
                         // Language files are matched by file name without extension, e.g.
                         // ".../languages/zh-CN.xaml" matches the name "zh-CN".
                         var newRes =
-                            this.defaultLanguages[item.Value].Find(
+                            item.Value.Find(
                                 p => Path.GetFileNameWithoutExtension(p.Source.OriginalString) == name);
 
                         if (newRes == null)
@@ -193,7 +193,7 @@ namespace AppService.Component
                             throw new FileNotFoundException("The " + name + " resource file does not exist.");
                         }
 
-                        this.ApplyLanguage(newRes, item.Value);
+                        this.ApplyLanguage(newRes, item.Key);
                     }
                 }
             }
@@ -379,8 +379,8 @@ namespace AppService.Component
             // 首先把第一个语言设置为系统默认语言
             this.ApplyLanguage(res.FirstOrDefault(), applyAppSource);
 
-            // The language list is filled only by the first Init; later calls build applyAppSource
-            // but return before registering it, so they neither merge nor switch anything.
+            // The language list is filled only by the first Init; later calls still register and
+            // merge their dictionary and apply the current language to it.
             if (this.languages.Count == 0)
             {
                 foreach (var item in res)
@@ -394,18 +394,17 @@ namespace AppService.Component
                     });
                 }
             }
-            else
-            {
-                return;
-            }
 
 
             // 添加多语言资源加载
             if (root == null)
             {
-                // A null root replaces any earlier application-level entry and merges into
-                // Application.Current.Resources.
-                this.defaultLanguages.Clear();
+                // A null root replaces any earlier application-level entry, keeps the module
+                // roots' entries, and merges into Application.Current.Resources.
+                foreach (var key in this.defaultLanguages.Keys.Except(this.moduleDefaultLanguages.Values).ToList())
+                {
+                    this.defaultLanguages.Remove(key);
+                }
                 this.defaultLanguages.Add(this.applyAppSource, res);
                 Application.Current.Resources.MergedDictionaries.Add(this.applyAppSource);
             }
@@ -440,7 +439,8 @@ namespace AppService.Component
             }
             else
             {
-                this.ChangeLanguage(name);
+                // CurrentInfo maps the installer's short name, e.g. "zhcn" to "zh-CN".
+                this.ChangeLanguage(this.CurrentInfo.Name);
             }
         }
         #endregion

@@ -94,12 +94,13 @@ namespace AppService.Core
                 else
                 {
                     // Each method parameter takes the Parameters entry at the same index,
-                    // converted to that parameter's type by CoerceValue.
+                    // converted to that parameter's type by CoerceValue; one without an entry
+                    // gets its type's default.
                     var values = new object[methodParameterInfos.Length];
                     for (int i = 0; i < methodParameterInfos.Length; i++)
                     {
                         var outputType = methodParameterInfos[i].ParameterType;
-                        var inputValue = Parameters[i].Value;
+                        var inputValue = i < Parameters.Count ? Parameters[i].Value : null;
                         values[i] = CoerceValue(outputType, inputValue);
                     }
                     method.Invoke(target, values);
