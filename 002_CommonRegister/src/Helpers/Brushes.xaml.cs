@@ -131,9 +131,9 @@ namespace CommonRegister.Helpers
                             reader.Name.Equals("item"))
                         {
                             var key = reader.GetAttribute("Key");
-                            // ReadElementString moves the reader past the element, so the next
-                            // Read does not revisit its text.
-                            var value = reader.ReadElementString().Trim();
+                            // ReadString stops on the element's end tag, so the next Read moves to
+                            // the following node, even an item right after this one.
+                            var value = reader.ReadString().Trim();
                             if (!System.Windows.Application.Current.Resources.Contains(key))
                             {
                                 System.Windows.Application.Current.Resources.Add(key, value);
@@ -284,13 +284,14 @@ namespace CommonRegister.Helpers
                         var converter = new BrushConverter();
                         var fontSize = 0.0;
                         var titleHeight =0.0;
-                        // Font size and title height arrive as strings. Unparsable or missing
-                        // values fall back to 14 and 28.
-                        if(!double.TryParse(data.TextFontSize, out fontSize))
+                        // Font size and title height arrive as strings with a decimal point,
+                        // whatever the system culture. Unparsable or missing values fall back to
+                        // 14 and 28.
+                        if(!double.TryParse(data.TextFontSize, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out fontSize))
                         {
                             fontSize = 14;
                         }
-                        if(!double.TryParse(data.TitleHeightPx,out titleHeight))
+                        if(!double.TryParse(data.TitleHeightPx, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out titleHeight))
                         {
                             titleHeight = 28;
                         }

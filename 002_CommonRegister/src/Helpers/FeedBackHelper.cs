@@ -65,9 +65,9 @@ namespace CommonRegister.Helpers
 
                     win.ShowDialog();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    WriteLog("ShowFeedBackWin exception:" + ex.Message);
                 }
             });
         }
@@ -153,7 +153,15 @@ namespace CommonRegister.Helpers
             }
             catch (System.Exception ex)
             {
-                Console.WriteLine("Exception during processing {0}", ex);
+                // The copy folder and the partial archive are removed, and the caller gets the
+                // error.
+                WriteLog("CreateZipFile exception:" + ex.Message);
+                if (copy)
+                {
+                    Directory.Delete(filesPath, true);
+                }
+                File.Delete(zipFileName);
+                throw;
             }
         }
 

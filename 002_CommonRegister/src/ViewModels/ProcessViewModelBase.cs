@@ -185,17 +185,20 @@ namespace CommonRegister.ViewModels
         /// <param name="func"> operation function</param>
         private void SingleThreadRun( Func<int> func)
         {
-            // This check and the flag set inside the task are not atomic, so two quick calls can
-            // both pass before IsRunning becomes true.
-            if (ViewData.IsRunning)
+            // The check and the flag are set together under a lock before the task starts, so a
+            // second quick call is refused.
+            lock (ViewData)
             {
-                LogHelper.WriteLog("the method " + func.Method.Name + " of " + this.GetType().Name + " will not run.Because this is running now.");
-                return;
+                if (ViewData.IsRunning)
+                {
+                    LogHelper.WriteLog("the method " + func.Method.Name + " of " + this.GetType().Name + " will not run.Because this is running now.");
+                    return;
+                }
+                ViewData.IsRunning = true;
             }
 
             Task.Factory.StartNew(() =>
             {
-                ViewData.IsRunning = true;
                 ViewData.IsStopping = false;
                 ViewData.ResultValue = (int)EnumResult.OPERATE_SUCCEED;
                 int iret = (int)EnumResult.OPERATE_SUCCEED;
@@ -259,10 +262,11 @@ namespace CommonRegister.ViewModels
                         // interrupted.
                         if (this.OnVMNeedStop())
                             ivalue = ViewData.ResultValue;
-                        // After a break, eventDone is set at once, so the method may return while
-                        // started items are still running.
+                        // Before a break the slots of the items still running are taken back, so
+                        // the method returns only after they have finished.
                         if (ivalue != 0)
                         {
+                            for (int k = 1; k < semaporeCount; k++) sema.WaitOne();
                             eventDone.Set();
                             break;
                         }
@@ -286,16 +290,16 @@ namespace CommonRegister.ViewModels
                                     ivalue = iRes;
                                 }
                             }
-                            catch
+                            catch (Exception ec)
                             {
+                                LogHelper.WriteErrorLog($"SyncRunList {opertype} item {index} Exception:{ec.Message},type={this.GetType()}");
                             }
                             finally
                             {
-                                Interlocked.Increment(ref iRuned);
                                 sema.Release();
                                 // The last item to finish signals completion after a one-second
-                                // pause.
-                                if (iRuned == totalCount)
+                                // pause; it is the last to touch the semaphore.
+                                if (Interlocked.Increment(ref iRuned) == totalCount)
                                 {
                                     Thread.Sleep(1000);
                                     eventDone.Set();
@@ -304,6 +308,8 @@ namespace CommonRegister.ViewModels
                         });
                     }
                     eventDone.WaitOne();
+                    sema.Dispose();
+                    eventDone.Dispose();
                 }
                 // Records the final code and success count for views that read ViewData after the
                 // run.

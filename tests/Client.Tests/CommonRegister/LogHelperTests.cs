@@ -5,6 +5,8 @@ using Xunit;
 
 namespace Client.Tests.CommonRegister
 {
+    // The classes of this collection write through the static LogHelper, so they run one at a time.
+    [Collection("LogHelper")]
     public class LogHelperTests : IDisposable
     {
         private class ListLog : ILog

@@ -8,8 +8,7 @@ namespace CommonRegister.Views.ViewControls
         {
             InitializeComponent();
             //AgentGatewayError 错误显示
-            ViewControlBase viewControlBase = new ViewControlBase();
-            viewControlBase.OnViewShowResult(EnumResultType.AgentError,new ViewDataBase());
+            this.OnViewShowResult(EnumResultType.AgentError,new ViewDataBase());
         }
 
         internal override void OnViewStartOperate(EnumOperateType operatetype, VMArg<object, bool> arg, ViewDataBase viewData)

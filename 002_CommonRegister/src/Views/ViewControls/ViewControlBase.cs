@@ -134,13 +134,16 @@ namespace CommonRegister.Views.ViewControls
         {
             try
             {
+                // The views subscribed here are kept, so one that unloads before the result is
+                // still unsubscribed.
+                var subscribedViews = new List<ViewControlBase>();
                 // This handler is added before the views subscribe, so it runs ahead of every
                 // view's VMResult in the multicast chain.
                 vm.VMActionResult += (EnumResultType r, ViewDataBase o) =>
                 {
                     lock (lockobj)
                     {
-                        foreach (var item in lstLoadedView)
+                        foreach (var item in subscribedViews)
                         {
                             item.UnSubscribeViewModel(vm);
                         }
@@ -154,6 +157,7 @@ namespace CommonRegister.Views.ViewControls
                     foreach (var item in lstLoadedView)
                     {
                         item.SubscribeViewModel(vm);
+                        subscribedViews.Add(item);
                     }
                 }
                 act.Invoke();
