@@ -102,7 +102,7 @@ namespace CommonRegister.Helpers
                 if (stream == null)
                 {
                     //没有匹配的语言时，使用英文
-                    stream = assembly.GetManifestResourceStream(string.Format(@"CommonRegister.Language.en.xml"));
+                    stream = assembly.GetManifestResourceStream(@"CommonRegister.Language.en.xml");
                     if(stream==null)
                     {
                         return;
