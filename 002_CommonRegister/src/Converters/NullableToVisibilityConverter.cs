@@ -14,8 +14,8 @@ namespace CommonRegister.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             Visibility visibility = Visibility.Visible;
-            string text = parameter as string;
-            switch (text)
+            string mode = parameter as string;
+            switch (mode)
             {
                 case "Inverse":
                     visibility = ((value == null || string.IsNullOrEmpty(value.ToString())) ? Visibility.Visible : Visibility.Collapsed);

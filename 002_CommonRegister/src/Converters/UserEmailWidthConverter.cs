@@ -28,35 +28,35 @@ namespace CommonRegister.Converters
             {
                 return Binding.DoNothing;
             }
-            string text = values[0].ToString();
-            string text2 = values[1].ToString();
-            double num = ((System.Windows.Thickness)values[2]).Left + ((System.Windows.Thickness)values[2]).Right;
+            string email = values[0].ToString();
+            string label = values[1].ToString();
+            double padding = ((Thickness)values[2]).Left + ((Thickness)values[2]).Right;
             FontFamily fontFamily = values[3] as FontFamily;
-            double num2 = (double)values[4];
+            double fontSize = (double)values[4];
             Brush brush = values[5] as Brush;
-            double num3 = (double)values[6];
+            double maxWidth = (double)values[6];
             // Before layout the width can be NaN or infinite, and then nothing is shortened.
-            if (double.IsInfinity(num3) || double.IsNaN(num3))
+            if (double.IsInfinity(maxWidth) || double.IsNaN(maxWidth))
             {
                 return Binding.DoNothing;
             }
-            FormattedText formattedText = new FormattedText(text, System.Globalization.CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), num2, brush);
-            FormattedText formattedText2 = new FormattedText(text2, System.Globalization.CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), num2, brush);
-            if (formattedText.WidthIncludingTrailingWhitespace + formattedText2.WidthIncludingTrailingWhitespace + num > num3)
+            FormattedText emailText = new FormattedText(email, CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), fontSize, brush);
+            FormattedText labelText = new FormattedText(label, CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), fontSize, brush);
+            if (emailText.WidthIncludingTrailingWhitespace + labelText.WidthIncludingTrailingWhitespace + padding > maxWidth)
             {
-                double widthIncludingTrailingWhitespace = new FormattedText("...", System.Globalization.CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), num2, Brushes.Black).WidthIncludingTrailingWhitespace;
+                double ellipsisWidth = new FormattedText("...", CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), fontSize, Brushes.Black).WidthIncludingTrailingWhitespace;
                 // Starts two characters short and removes one at a time until the text plus "..."
                 // fits. If even the empty prefix does not fit, the text is returned unchanged.
-                for (int i = text.Length - 2; i >= 0; i--)
+                for (int i = email.Length - 2; i >= 0; i--)
                 {
-                    if (new FormattedText(text.Substring(0, i), System.Globalization.CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), num2, Brushes.Black).WidthIncludingTrailingWhitespace + widthIncludingTrailingWhitespace + formattedText2.WidthIncludingTrailingWhitespace + num <= num3)
+                    if (new FormattedText(email.Substring(0, i), CultureInfo.InvariantCulture, FlowDirection.LeftToRight, new Typeface(fontFamily.ToString()), fontSize, Brushes.Black).WidthIncludingTrailingWhitespace + ellipsisWidth + labelText.WidthIncludingTrailingWhitespace + padding <= maxWidth)
                     {
-                        text = text.Substring(0, i) + "...";
+                        email = email.Substring(0, i) + "...";
                         break;
                     }
                 }
             }
-            return text;
+            return email;
         }
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {

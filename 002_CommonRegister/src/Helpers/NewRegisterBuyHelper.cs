@@ -36,7 +36,7 @@ namespace CommonRegister.Helpers
                 // order.
                 js.ActionGetScriptInfo = (s) =>
                 {
-                    var temp = JsonConvert.DeserializeObject<OrderInfoJson>(s);
+                    var orderInfo = JsonConvert.DeserializeObject<OrderInfoJson>(s);
 
                     LogHelper.WriteLog("CNBuy get order info:" + s);
                     // Registration runs on a worker task so the script callback and the dialog
@@ -45,7 +45,7 @@ namespace CommonRegister.Helpers
                     {
                         try
                         {
-                            bool registerSucceed = DllWrapper.Weblog.__nabaa111dbbab812e2ffa3ab7.Instance().Register(temp.Email, temp.Code);
+                            bool registerSucceed = DllWrapper.Weblog.__nabaa111dbbab812e2ffa3ab7.Instance().Register(orderInfo.Email, orderInfo.Code);
 
                             LogHelper.WriteLog($"CNBuy register result:{registerSucceed}");
                             // Passes the registration result back to the page's activeState

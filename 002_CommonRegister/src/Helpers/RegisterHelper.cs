@@ -35,7 +35,7 @@ namespace CommonRegister.Helpers
         /// its prompt only while this is set.
         /// </summary>
         private static bool IsAutoCheck = false;
-        private static CultureInfo _languageTP = new CultureInfo("en-us");
+        private static CultureInfo _autoCheckLanguage = new CultureInfo("en-us");
 
         internal static void WriteLog(string log)
         {
@@ -195,7 +195,7 @@ namespace CommonRegister.Helpers
             // synchronously here would still see the old values.
             Weblog.Instance().CheckRegisterInfoValid(false);
             IsAutoCheck = true;
-            _languageTP = culture;
+            _autoCheckLanguage = culture;
             owner = winOwner;
         }
         private static void ShowRegisterInfoWin(CultureInfo culture, string productName, System.Windows.Window owner)
@@ -308,9 +308,9 @@ namespace CommonRegister.Helpers
                             MainWin win = new MainWin();
                             win.DataContext = CommonRegister.ViewModels.MainViewModel.Instance;
                             CommonRegister.ViewModels.MainViewModel.Instance.InitImages();
-                            CommonRegister.ViewModels.MainViewModel.Instance.CurrentLanguage = _languageTP;                             
+                            CommonRegister.ViewModels.MainViewModel.Instance.CurrentLanguage = _autoCheckLanguage;                             
 
-                            if (_languageTP.TwoLetterISOLanguageName == "ar")
+                            if (_autoCheckLanguage.TwoLetterISOLanguageName == "ar")
                             {
                                 win.FlowDirection = System.Windows.FlowDirection.RightToLeft;
                             }

@@ -317,13 +317,13 @@ namespace CommonRegister.ViewModels
             {
                 if (_purchaseCommand == null)
                 {
-                    _purchaseCommand = new VMCommand(PurChase);
+                    _purchaseCommand = new VMCommand(Purchase);
                 }
                 return _purchaseCommand;
             }
         }
 
-        private void PurChase(object para)
+        private void Purchase(object para)
         {
             CommonUrlAction.BuyProduct();
         }
@@ -574,11 +574,11 @@ namespace CommonRegister.ViewModels
         /// Handles the asynchronous check result; may run on a worker thread, so UI properties are
         /// set through the dispatcher.
         /// </summary>
-        internal void RegisterEvent(object p, RegisterResult q)
+        internal void RegisterEvent(object sender, RegisterResult result)
         {
-            RegisterHelper.WriteLog(string.Format("RegisterEvent RegisterResult={0}", q));
+            RegisterHelper.WriteLog(string.Format("RegisterEvent RegisterResult={0}", result));
             // Any non-success result deletes the stored licence before the info is refreshed.
-            if (q != RegisterResult.RegisterSuccess)
+            if (result != RegisterResult.RegisterSuccess)
             {
                 Weblog.Instance().RemoveRegisterInfo();
                 CommonUrlAction.UnRegisterSuccess();
@@ -586,12 +586,12 @@ namespace CommonRegister.ViewModels
             GetRegisterInfo();
             // Listeners are notified for every result, including background checks the user did
             // not start.
-            CommonUrlAction.OnRegisterStateChanged(q, InfoModel);
+            CommonUrlAction.OnRegisterStateChanged(result, InfoModel);
             Application.Current.Dispatcher.Invoke(() =>
             {
                 try
                 {
-                    switch (q)
+                    switch (result)
                     {
                         case RegisterResult.RegisterSuccess:
                             if (IsHasClickRegister)

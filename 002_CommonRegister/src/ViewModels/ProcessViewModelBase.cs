@@ -76,15 +76,15 @@ namespace CommonRegister.ViewModels
         /// <summary>
         /// operate type change event handler
         /// </summary>
-        protected int OnVMProcessStarted(EnumOperateType obj, object arg = null)
+        protected int OnVMProcessStarted(EnumOperateType operateType, object arg = null)
         {
-            ViewData.CurrentOperate = obj;
+            ViewData.CurrentOperate = operateType;
             // ReturnObj starts true so a step with no subscriber goes ahead; any handler may set
             // it false to cancel.
-            var arg2 = new VMArg<object, bool>(arg) { ReturnObj = true };
-            LogHelper.WriteLog($"ViewModel Process Started: operate={obj},type={this.GetType()}");
-            this.VMActionProcessStartedWithArg?.Invoke(obj, arg2, ViewData);
-            if (!arg2.ReturnObj)
+            var startedArg = new VMArg<object, bool>(arg) { ReturnObj = true };
+            LogHelper.WriteLog($"ViewModel Process Started: operate={operateType},type={this.GetType()}");
+            this.VMActionProcessStartedWithArg?.Invoke(operateType, startedArg, ViewData);
+            if (!startedArg.ReturnObj)
                 return (int)EnumResult.OPERATE_CANCELED;
             else
                 return 0;

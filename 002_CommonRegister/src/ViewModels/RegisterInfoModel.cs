@@ -66,15 +66,15 @@ namespace CommonRegister.ViewModels
             {
                 int width = 200;
                 CultureInfo myCurrentLanguage = MainViewModel.Instance.CurrentLanguage;
-                CultureInfo ci = new CultureInfo("zh-Hans");
-                CultureInfo hk = new CultureInfo("zh-TW");
+                CultureInfo zhHansCulture = new CultureInfo("zh-Hans");
+                CultureInfo zhHantCulture = new CultureInfo("zh-TW");
                 // Matching on the Windows three-letter name compares the exact language variant,
                 // not just "zh".
-                if (ci.ThreeLetterWindowsLanguageName == myCurrentLanguage.ThreeLetterWindowsLanguageName)
+                if (zhHansCulture.ThreeLetterWindowsLanguageName == myCurrentLanguage.ThreeLetterWindowsLanguageName)
                 {
                     width = 300;
                 }
-                else if (hk.ThreeLetterWindowsLanguageName == myCurrentLanguage.ThreeLetterWindowsLanguageName)
+                else if (zhHantCulture.ThreeLetterWindowsLanguageName == myCurrentLanguage.ThreeLetterWindowsLanguageName)
                 {
                     width = 300;
                 }

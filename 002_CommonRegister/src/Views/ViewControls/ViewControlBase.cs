@@ -256,17 +256,17 @@ namespace CommonRegister.Views.ViewControls
         /// Runs after the one-shot handler in RunViewModelMethod has already unsubscribed every
         /// view, yet this call still completes.
         /// </summary>
-        private void VMResult(EnumResultType resultType, ViewDataBase arg2)
+        private void VMResult(EnumResultType resultType, ViewDataBase viewData)
         {
             this.Dispatcher.Invoke(() =>
             {
                 try
                 {
                     if (!this.IsLoaded) return;
-                    // arg2 is not null-checked; a null value ends up in the catch and is only
+                    // viewData is not null-checked; a null value ends up in the catch and is only
                     // logged.
-                    LogHelper.WriteLog($"View received VMResult,Current Operation={arg2.CurrentOperate}, Restult Type={resultType},type={this.GetType()}");
-                    OnViewShowResult(resultType, arg2);
+                    LogHelper.WriteLog($"View received VMResult,Current Operation={viewData.CurrentOperate}, Restult Type={resultType},type={this.GetType()}");
+                    OnViewShowResult(resultType, viewData);
                 }
                 catch (Exception e)
                 {
