@@ -26,7 +26,7 @@ namespace AppService.Extensions
         {
             ChangeResValue();
         }
-        System.String appName;
+        string appName;
         string resKey = string.Empty;
 
         /// <summary>

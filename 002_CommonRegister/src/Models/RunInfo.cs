@@ -23,7 +23,7 @@ namespace CommonRegister.Models
         /// Percent is 0 to 100, e.g. 3 of 12 done gives 25; with TotalCount 0 the division yields
         /// NaN or Infinity, not an exception.
         /// </summary>
-        public double Percent { get { return ((double)SucceedOrDoneCount) / ((double)TotalCount) * 100; } }
+        public double Percent { get { return (double)SucceedOrDoneCount / TotalCount * 100; } }
 
     }
 }

@@ -1,6 +1,5 @@
 using CommonRegister.Enums;
 using System.Runtime.CompilerServices;
-using CommonRegister.Models;
 
 namespace CommonRegister.Models
 {

@@ -313,7 +313,7 @@ namespace CommonRegister.ViewModels
                 }
                 // Records the final code and success count for views that read ViewData after the
                 // run.
-                ViewData.ResultInfo = new RunInfo(ivalue, this, (int)iSucceed, totalCount);
+                ViewData.ResultInfo = new RunInfo(ivalue, this, iSucceed, totalCount);
                 return ivalue;
             });
         }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Globalization;
-using CommonRegister.ViewModels;
 using CommonRegister.Models;
 
 namespace CommonRegister.ViewModels

@@ -126,7 +126,7 @@ namespace CommonRegister.Views
                                 {
                                     // Screenshots are copied by file name only, so two images with
                                     // the same name in different folders leave one in the zip.
-                                    File.Copy(item.ToString(), logFilePath + "\\" + Path.GetFileName(item), true);
+                                    File.Copy(item, logFilePath + "\\" + Path.GetFileName(item), true);
                                 }
                             }
                             FeedBackCreateZipFile(logFilePath, compresslog);
@@ -142,7 +142,7 @@ namespace CommonRegister.Views
                                 dirInfo.CreateSubdirectory("logFile"); //创建文件夹
                                 foreach (string item in imgNameFileList)
                                 {
-                                    File.Copy(item.ToString(), logFilePath +"\\"+ Path.GetFileName(item), true);
+                                    File.Copy(item, logFilePath +"\\"+ Path.GetFileName(item), true);
                                 }
                                 FeedBackCreateZipFile(logFilePath, compresslog);
                                 filesPath = compresslog + "\\attachement.zip";
