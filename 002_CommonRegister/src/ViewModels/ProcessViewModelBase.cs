@@ -283,7 +283,7 @@ namespace CommonRegister.ViewModels
                                     RunInfo info = new RunInfo(iRes, this, iDataDone, iDataCount);
                                     this.OnVMProgressUpdated(info);
                                 }
-                                else if (iRes == 100002)
+                                else if (iRes == (int)EnumResultType.NoIntrust)
                                 {
                                     // Written without synchronisation; the loop sees it only when
                                     // it reads ivalue before starting the next item.
